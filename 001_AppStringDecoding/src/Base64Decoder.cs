@@ -1,15 +1,5 @@
 using System;
 using System.Text;
-using System.Windows.Controls;
-using Autodesk.Revit.DB;
-using Autodesk.Revit.DB.Plumbing;
-using Autodesk.Revit.UI;
-using CommonRevit;
-using Autodesk.Revit.Attributes;
-using System.Windows;
-using AutoAreaUI.Userctrl.帮助.Utility;
-using AutoAreaUI.Userctrl.帮助;
-using AutoAreaMTUI.AutoRoom;
 
 namespace App.StringDecoding
 {

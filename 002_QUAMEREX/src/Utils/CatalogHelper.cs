@@ -6,7 +6,6 @@ using QUAMEREX.DL;
 using QUAMEREX.DL.Models;
 using QUAMEREX.DL.Models.CalcSettings;
 using QUAMEREX.PL.Models;
-using ELLERIAEngine.ELLERIAFamilyManager;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -15,9 +14,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using QUAMEREX.DL.Models.ProxyModels;
-using Autodesk.Revit.DB.Mechanical;
-using TMClassLibrary;
 using Parameter = Autodesk.Revit.DB.Parameter;
 
 namespace QUAMEREX.Utils
@@ -484,6 +480,25 @@ namespace QUAMEREX.Utils
 		}
 		#endregion SplitAtPositions
 
+
+		#region CalcElementKinds
+		/// <summary>
+		/// The kind of a formula token, under the names that Mapper.MapToRuleCalcItems reads.
+		/// </summary>
+		public class CalcElementKind
+		{
+			public string CashName { get; }
+
+			public CalcElementKind(string cashName)
+			{
+				CashName = cashName;
+			}
+		}
+
+		public static readonly CalcElementKind Parameter = new CalcElementKind("Parameter");
+		public static readonly CalcElementKind Operator = new CalcElementKind("Action");
+		public static readonly CalcElementKind Value = new CalcElementKind("Scalar");
+		#endregion CalcElementKinds
 
 		#region Operators
 		/// <summary>

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text;
 using QUAMEREX.SL;
+using EVREDOR.COM.PL.Services;
 
 namespace QUAMEREX.Utils
 {
@@ -25,7 +26,7 @@ namespace QUAMEREX.Utils
             string filePath = "";
             try
             {
-                filePath = GetTmessengerPath(MProc.GetRvtProductVersion());
+                filePath = GetTmessengerPath(INIIOSrv.Instance.GetRvtAppVer());
 
                 var loadAsm = Assembly.LoadFrom(filePath);
 

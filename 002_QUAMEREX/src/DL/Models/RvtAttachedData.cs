@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using QUAMEREX.SL.JsonSrv;
+using static QUAMEREX.SL.JsonSrv;
 
 namespace QUAMEREX.DL.Models
 {

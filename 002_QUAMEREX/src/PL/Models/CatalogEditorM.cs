@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using QUAMEREX.DL.Models;
 using QUAMEREX.Utils;
-using QUAMEREX.VM.StringsVM;
-using static QUAMEREX.DL.Models.ExcelTable;
 
 namespace QUAMEREX.PL.Models
 {

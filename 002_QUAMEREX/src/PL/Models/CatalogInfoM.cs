@@ -1,8 +1,5 @@
-using Microsoft.WindowsAPICodePack.Shell;
 using System;
 using System.Diagnostics;
-using QUAMEREX.Common.Models;
-using static QUAMEREX.DL.Models.Calc;
 
 namespace QUAMEREX.PL.Models;
 /// <summary>

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
-using QUAMEREX.Common.Models;
 using QUAMEREX.Utils;
-using static QUAMEREX.Common.Models.CalculationUnit;
 using static QUAMEREX.DL.Models.Catalog;
 using static QUAMEREX.Utils.CatalogHelper;
-using static QUAMEREX.Utils.History;
 using CatalogModel = QUAMEREX.DL.Models.Catalog;
 
 namespace QUAMEREX.PL.Models;

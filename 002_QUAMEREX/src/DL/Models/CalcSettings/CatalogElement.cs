@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System;
 using System.Diagnostics;
 using MathEval;
-using QUAMEREX.SL.JsonSrv;
+using static QUAMEREX.SL.JsonSrv;
 using QUAMEREX.Utils;
 using static QUAMEREX.Utils.CatalogHelper;
 
@@ -100,7 +100,7 @@ public class CatalogElement
             }
             else {
                 
-                if (!decimal.TryParse(element, out var value) && IsElementContainAvailableOperator(element))
+                if (!decimal.TryParse(element, out var value) && element.IsElementContainAvailableOperator())
                 {
                     var array = new string[2];
                     array[0] = Operator.CashName;

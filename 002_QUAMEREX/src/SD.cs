@@ -23,6 +23,21 @@ namespace QUAMEREX
         /// Windows file names.
         /// </summary>
         public const string APP_CALCULATED_REPORT_TIME_FORMAT = "yyyy-MM-dd-HH:mm:ss";    
+
+        /// <summary>
+        /// The extensible-storage schema that keeps catalog elements on Revit elements.
+        /// RvtExtDataStoreCom reads the settings by member name.
+        /// </summary>
+        public const string APP_SCHEMA_UID = "e707b6ed-c36a-4a29-b217-2a0bf52d0a66";
+        public static readonly object APP_SCHEMA_SETTINGS = new
+        {
+            schemaName = "QuamerexCatalogElements",
+            fieldName = "CatalogElements",
+            fieldDoc = "Catalog elements of the element as JSON",
+            vendorId = "QUAMEREX",
+            schemaDescription = "Catalog elements attached to types and instances",
+            APP_UID = "3300d660-b434-4f42-add2-89336189ba49"
+        };
     }
 }
 

@@ -46,6 +46,10 @@ namespace QUAMEREX.RVT
             {
                 elmtsRes.Add(elmAsObj as Element);
             });
+
+            var extDataStore = new RvtExtDataStoreCom(SD.APP_SCHEMA_UID, SD.APP_SCHEMA_SETTINGS);
+            var tree = extDataStore.GetRvtSelectedItemsProps(uIApplication.ActiveUIDocument, string.Empty, elmtsRes);
+            request.ReqestResult = new List<object>() { tree };
         }
 
     }

@@ -83,6 +83,7 @@ namespace QUAMEREX.RVT
             {
                 case (RvtRequestActionId.GET_RVT_SELECTED_ITEMS_PROPS):
                     {
+                        RvtReqestCmdsCom.Instance.GetRvtElements(uIApplication, this);
                         break;
                     }
                 default:

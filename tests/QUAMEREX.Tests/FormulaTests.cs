@@ -45,3 +45,96 @@ public class FormulaTests
         Assert.Equal(new[] { "A|Area", "Operator|*", "Number|2" }, actions.Select(t => t[0] + "|" + t[1]));
     }
 }
+
+public class FormulaRuleTests
+{
+    private static string[] Kinds(string formula) =>
+        new CatalogElement("cat", "A-1", formula).GetCalculationElementColl().Select(t => t[0] + "|" + t[1]).ToArray();
+
+    [Fact]
+    public void FormulaTokensAreSplitAtSpacesAndOperators()
+    {
+        Assert.Equal(new[] { "Scalar|2", "Action|*", "Scalar|3" }, Kinds("2*3"));
+        Assert.Equal(new[] { "Parameter|Net Area", "Action|*", "Scalar|2" }, Kinds("[Net Area] * 2"));
+        Assert.Equal(new[] { "Parameter|A", "Action|<=", "Parameter|B" }, Kinds("[A]<=[B]"));
+        Assert.Equal(new[] { "Scalar|1", "Action|-", "Scalar|2", "Action|MOD", "Scalar|3" }, Kinds("1-2 MOD 3"));
+        Assert.Empty(Kinds(""));
+        Assert.Equal(" [A] ", new CatalogElement("cat", "A-1", "[A]").CalculationElementValue);
+        // Only top-level spaces split; the getter's padding gives them.
+        Assert.Empty(CatalogHelper.SplitAtPositions("2*3"));
+    }
+
+    [Fact]
+    public void EmptyFormulaStartsWithOneRowAndUnknownParametersAreDropped()
+    {
+        var paramColl = new ObservableCollection<ParameterM> { new ParameterM { ParameterName = "Area" } };
+        var start = Assert.Single(Mapper.MapToRuleCalcItems(new List<string[]>(), paramColl));
+        Assert.Equal("Parameter", start.TypeItem.StaticType);
+        Assert.True(start.IsVisibleParamCmbBox);
+        var unitRow = Assert.Single(Mapper.MapToRuleCalcItems(new List<string[]>(), paramColl, isQuantity: true));
+        Assert.Equal("Unit", unitRow.TypeItem.StaticType);
+        Assert.False(unitRow.IsEnabledCmbBoxUnits);
+        Assert.Empty(CatalogHelper.SplitFormulaToActions("", paramColl));
+
+        var rows = Mapper.MapToRuleCalcItems(new List<string[]> { new[] { "Parameter", "Height" }, new[] { "Action", "mod" } }, paramColl);
+        Assert.Equal("MOD", Assert.Single(rows).StaticActionItem.StaticType);
+    }
+
+    [Fact]
+    public void BuiltInParametersAreWrittenByTheirBuiltInName()
+    {
+        var area = new ParameterM
+        {
+            ParameterName = "Area",
+            IsBuiltInParameter = true,
+            ConvertParamValue = 4,
+            RvtParameterObj = new Autodesk.Revit.DB.Parameter(BuiltInParameter.HOST_AREA_COMPUTED, "Area", StorageType.Double, UnitTypeId.SquareMeters),
+        };
+        var paramColl = new ObservableCollection<ParameterM> { area };
+        var rows = Mapper.MapToRuleCalcItems(new List<string[]> { new[] { "Parameter", "HOST_AREA_COMPUTED" }, new[] { "Action", "^" }, new[] { "Scalar", "2" } }, paramColl);
+
+        Assert.Equal(" [HOST_AREA_COMPUTED] ^  2 ", RvtMapHelper.BuildForOutputMathExpression(rows));
+        Assert.Equal(16, RvtMapHelper.CalcValue(rows));
+        Assert.Equal(new[] { "A|HOST_AREA_COMPUTED", "Operator|^", "Number|2" },
+            CatalogHelper.SplitFormulaToActions(" [Area] ^ 2 ", paramColl).Select(t => t[0] + "|" + t[1]));
+    }
+
+    [Fact]
+    public void EvaluationErrorsGiveZeroInCalcValueAndThrowInCalculateMathExpression()
+    {
+        var rows = Mapper.MapToRuleCalcItems(new List<string[]> { new[] { "Scalar", "2" }, new[] { "Action", "/" } }, new ObservableCollection<ParameterM>());
+        Assert.Equal(0, RvtMapHelper.CalcValue(rows));
+        Assert.ThrowsAny<Exception>(() => RvtMapHelper.CalculateMathExpression("2 /"));
+        Assert.Equal(1.5, RvtMapHelper.CalculateMathExpression("7 MOD 4 / 2"));
+    }
+}
+
+public class QuantityTests
+{
+    private static CatalogElement Element(string formula, params (string name, string value, string condition)[] parameters)
+    {
+        var element = new CatalogElement("cat", "A-1", formula);
+        foreach (var (name, value, condition) in parameters)
+            element.Parameters.Add(new DL.Models.CalcSettings.Parameter(name, false, condition) { _value = value });
+        return element;
+    }
+
+    [Fact]
+    public void QuantityComesFromParameterValuesWhoseConditionHolds()
+    {
+        Assert.Equal(38.5, Element("[Area] * [Height] + 1", ("Area", "12.5", "TRUE"), ("Height", "3", "[Height] > 2")).GetCalculationElementValue());
+    }
+
+    [Fact]
+    public void ParameterWhoseConditionFailsCountsAsZero()
+    {
+        Assert.Equal(1, Element("[Area] * [Height] + 1", ("Area", "12.5", "true"), ("Height", "3", "[Height] > 5")).GetCalculationElementValue());
+        Assert.Equal(0, Element("[Area]", ("Area", "12.5", "FALSE")).GetCalculationElementValue());
+        Assert.Equal(0, Element("[Area]", ("Area", "12.5", "[Area] >")).GetCalculationElementValue());
+        Assert.Equal(0, Element("[Area]", ("Area", "12.5", "")).GetCalculationElementValue());
+        Assert.Equal(0, Element("[Area]", ("Area", "12.5", "[Area] + 1")).GetCalculationElementValue());
+        Assert.Equal(2.5, Element("2.5").GetCalculationElementValue());
+        Assert.Equal(0, Element("").GetCalculationElementValue());
+        Assert.ThrowsAny<Exception>(() => Element("[Missing] * 2").GetCalculationElementValue());
+    }
+}

@@ -638,9 +638,10 @@ namespace QUAMEREX.Utils
 		static DateTime DateTimeFromBackupName(string x)
 		{
 			DateTime def = default(DateTime);
-			string fileName = Path.GetFileNameWithoutExtension(x);
-			if (fileName.Length < 13) return def;
-			var tail = fileName.Substring(fileName.Length - 13);
+			// Backups end in ".db.json", so both extensions go before the stamp is taken.
+			string fileName = Path.GetFileNameWithoutExtension(Path.GetFileNameWithoutExtension(x));
+			if (fileName.Length < 15) return def;
+			var tail = fileName.Substring(fileName.Length - 15);
 			if (DateTime.TryParseExact(tail, "yyyyMMdd_HHmmss", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out var dt))
 				return dt;
 			return def;// fallback

@@ -1,0 +1,119 @@
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI;
+using QUAMEREX.DL.Models;
+using QUAMEREX.PL.Models;
+using QUAMEREX.Utils;
+
+namespace QUAMEREX.Tests;
+
+public class RoomTests
+{
+    private static BoundingBoxXYZ Box(double x0, double y0, double z0, double x1, double y1, double z1) =>
+        new BoundingBoxXYZ { Min = new XYZ(x0, y0, z0), Max = new XYZ(x1, y1, z1) };
+
+    private readonly Document doc = new Document();
+    private readonly UIDocument uiDoc;
+    private readonly Level ground;
+    private readonly Level upper;
+    private readonly Room hall;
+    private readonly Room office;
+    private readonly Room basement;
+
+    public RoomTests()
+    {
+        uiDoc = new UIDocument(doc);
+        upper = doc.Add(new Level { Name = "Upper", Elevation = 10 });
+        ground = doc.Add(new Level { Name = "Ground", Elevation = 3 });
+        hall = doc.Add(new Room { Name = "Hall", BoundingBox = Box(0, 0, 2, 10, 10, 5) });
+        office = doc.Add(new Room { Name = "Office", BoundingBox = Box(0, 0, 9, 10, 10, 12) });
+        basement = doc.Add(new Room { Name = "Basement", BoundingBox = Box(0, 0, -1, 10, 10, 1) });
+    }
+
+    [Fact]
+    public void RoomOfAnElementIsFoundByItsBoundingBoxCentre()
+    {
+        var chair = doc.Add(new FamilyInstance { BoundingBox = Box(1, 1, 3, 3, 3, 4) });
+        Assert.Same(hall, uiDoc.TryGetRoomByBoundingBox(chair));
+        Assert.Equal(new[] { "Ground", "Upper" }, doc.FindAndSortLevels().Select(l => l.Name));
+        var centre = Box(0, 0, 0, 4, 2, 3).GetCenter();
+        Assert.Equal((2.0, 1.0, 1.5), (centre.X, centre.Y, centre.Z));
+    }
+
+    [Fact]
+    public void RoomLookupFallsBackThroughLevelsToZeroHeight()
+    {
+        var own = doc.Add(new FamilyInstance { Room = office, BoundingBox = Box(1, 1, 3, 3, 3, 4) });
+        Assert.Same(office, uiDoc.TryGetRoomByBoundingBox(own));
+
+        var onLevel = doc.Add(new Element { LevelId = upper.Id, BoundingBox = Box(1, 1, 20, 3, 3, 22) });
+        Assert.Same(office, uiDoc.TryGetRoomByBoundingBox(onLevel));
+
+        var wall = doc.Add(new Element { LevelId = ground.Id });
+        var hosted = doc.Add(new FamilyInstance { Host = wall, BoundingBox = Box(1, 1, 20, 3, 3, 22) });
+        Assert.Same(hall, uiDoc.TryGetRoomByBoundingBox(hosted));
+
+        var free = doc.Add(new FamilyInstance { Location = new LocationPoint { Point = new XYZ(2, 2, 8) }, BoundingBox = Box(1, 1, 20, 3, 3, 22) });
+        Assert.Same(office, uiDoc.TryGetRoomByBoundingBox(free));
+
+        var plain = doc.Add(new Element { BoundingBox = Box(1, 1, 20, 3, 3, 22) });
+        Assert.Same(basement, uiDoc.TryGetRoomByBoundingBox(plain));
+
+        Assert.Null(uiDoc.TryGetRoomByBoundingBox(doc.Add(new Element())));
+        Assert.Null(uiDoc.TryGetRoomByBoundingBox(doc.Add(new Element { BoundingBox = Box(20, 20, 3, 21, 21, 4) })));
+    }
+
+    [Fact]
+    public void NearestLevelTakesTheHigherOnATie()
+    {
+        var levels = new[] { new Level { Elevation = 0 }, new Level { Elevation = 6 }, new Level { Elevation = 20 } }.OrderBy(l => l.Elevation);
+        Assert.Equal(6, levels.FindHostLevel(3).Elevation);
+        Assert.Equal(0, levels.FindHostLevel(-5).Elevation);
+        Assert.Equal(20, levels.FindHostLevel(14).Elevation);
+    }
+
+    [Fact]
+    public void RoomRvtKnowsItsBoundaryAndCatalogElements()
+    {
+        var room = new RoomRvt("Hall", "101", new List<int> { 5, 7 });
+        Assert.True(room.IsRoomContainElmnt(7));
+        Assert.False(room.IsRoomContainElmnt(6));
+        Assert.True(room.IsEmptyRoom());
+        room.CatElmntIdColl.Add("A-1");
+        Assert.False(room.IsEmptyRoom());
+    }
+
+    [Fact]
+    public void ElementIsVisibleWhenAnElementOfItsCategoryPointsAtItInTheView()
+    {
+        var rooms = new Category { Id = new ElementId(-2000160L), Name = "Rooms" };
+        var view = doc.Add(new View { Name = "Level 1" });
+        var room = doc.Add(new Element { Category = rooms });
+        var tag = doc.Add(new Element { Category = rooms });
+        var roomId = new Autodesk.Revit.DB.Parameter(BuiltInParameter.ELEM_ROOM_ELEMENT_ID, "Room", StorageType.ElementId);
+        tag.Parameters.Add(roomId);
+        Assert.False(RvtVersionHelper.IsElementVisibleInView(view, room));
+        roomId.Set(room.Id);
+        Assert.True(RvtVersionHelper.IsElementVisibleInView(view, room));
+        view.HideElements(new List<ElementId> { tag.Id });
+        Assert.False(RvtVersionHelper.IsElementVisibleInView(view, room));
+        Assert.Throws<ArgumentNullException>(() => RvtVersionHelper.IsElementVisibleInView(null, room));
+    }
+}
+
+public class ReportTests
+{
+    private static CommonCalcReportM Row(string room, string category) => new CommonCalcReportM { Room_name = room, ItemCategoryName = category };
+
+    [Fact]
+    public void ReportRowsGroupByRoomAndCategory()
+    {
+        var rows = new List<CommonCalcReportM> { Row("Hall", "Walls"), Row(null, "Doors"), Row("Office", "Walls"), Row("Hall", "Floors"), Row("", "Walls") };
+        Assert.Equal(new[] { "Hall", "Office" }, CatalogHelper.GetRooms(rows));
+        Assert.True(CatalogHelper.IsContainOutOfRoom(rows));
+        Assert.False(CatalogHelper.IsContainOutOfRoom(rows.Take(1).ToList()));
+        Assert.Equal(new[] { "Walls", "Doors", "Floors" }, CatalogHelper.GetCategoryNameColl(rows));
+        Assert.Equal(new[] { "Hall", "Office", "" }, CatalogHelper.GetCategoryNameGroupColl(rows, "Walls").Select(r => r.Room_name));
+        Assert.Throws<InvalidOperationException>(() => CatalogHelper.GetCategoryNameGroupColl(rows, "Roofs"));
+    }
+}

@@ -56,7 +56,6 @@ namespace Autodesk.Revit.DB
             TypeId = typeId ?? string.Empty;
         }
 
-        public bool Empty() => TypeId.Length == 0;
         public bool Equals(ForgeTypeId other) => other is not null && other.TypeId == TypeId;
         public override bool Equals(object obj) => Equals(obj as ForgeTypeId);
         public override int GetHashCode() => TypeId.GetHashCode();
@@ -232,11 +231,6 @@ namespace Autodesk.Revit.DB
         /// The model's bounding box whatever the view; null when the element has no geometry.
         /// </summary>
         public BoundingBoxXYZ get_BoundingBox(View view) => BoundingBox;
-
-        public Parameter get_Parameter(BuiltInParameter parameterId)
-        {
-            return Parameters.FirstOrDefault(p => p.Id.Value == (long)parameterId);
-        }
 
         public ElementId GetTypeId() => typeId;
 

@@ -46,11 +46,13 @@ namespace MathEval
 
         /// <summary>
         /// "^" is a power here and a bitwise XOR in NCalc; MOD and XOR are words here. XOR of two
-        /// conditions is written as NCalc's "!=", which binds as tightly as "=".
+        /// conditions is written as NCalc's "!=", which binds as tightly as "=". Whole numbers are
+        /// written as NCalc's doubles, since its 32-bit integers wrap.
         /// </summary>
         private static string ToNCalc(string expression)
         {
-            string result = expression.Replace("^", "**");
+            string result = Regex.Replace(expression, @"(?<![\w.])(?<![eE][+-])\d+(?![\w.])", "$0.0");
+            result = result.Replace("^", "**");
             result = Regex.Replace(result, @"\bMOD\b", "%", RegexOptions.IgnoreCase);
             result = Regex.Replace(result, @"\bXOR\b", "!=", RegexOptions.IgnoreCase);
             return result;

@@ -56,6 +56,8 @@ public class FormulaRuleTests
     {
         Assert.Equal(new[] { "Scalar|2", "Action|*", "Scalar|3" }, Kinds("2*3"));
         Assert.Equal(new[] { "Parameter|Net Area", "Action|*", "Scalar|2" }, Kinds("[Net Area] * 2"));
+        // A bracketed name is one token even when its text holds an operator ("or", "-").
+        Assert.Equal(new[] { "Parameter|Floor Area", "Action|*", "Parameter|Wall-Height" }, Kinds(" [Floor Area] * [Wall-Height] "));
         Assert.Equal(new[] { "Parameter|A", "Action|<=", "Parameter|B" }, Kinds("[A]<=[B]"));
         Assert.Equal(new[] { "Scalar|1", "Action|-", "Scalar|2", "Action|MOD", "Scalar|3" }, Kinds("1-2 MOD 3"));
         Assert.Empty(Kinds(""));
@@ -97,6 +99,8 @@ public class FormulaRuleTests
         Assert.Equal(16, RvtMapHelper.CalcValue(rows));
         Assert.Equal(new[] { "A|HOST_AREA_COMPUTED", "Operator|^", "Number|2" },
             CatalogHelper.SplitFormulaToActions(" [Area] ^ 2 ", paramColl).Select(t => t[0] + "|" + t[1]));
+        Assert.Equal(new[] { "A|HOST_AREA_COMPUTED", "Operand|=", "Number|4" },
+            CatalogHelper.SplitFormulaToActions(" [Area] = 4 ", paramColl).Select(t => t[0] + "|" + t[1]));
     }
 
     [Fact]
@@ -123,6 +127,11 @@ public class QuantityTests
     public void QuantityComesFromParameterValuesWhoseConditionHolds()
     {
         Assert.Equal(38.5, Element("[Area] * [Height] + 1", ("Area", "12.5", "TRUE"), ("Height", "3", "[Height] > 2")).GetCalculationElementValue());
+        Assert.Equal(25, Element(" [Floor Area] * 2 ", ("Floor Area", "12.5", "TRUE")).GetCalculationElementValue());
+        // Whole numbers do not wrap at 2^31.
+        Assert.Equal(9000000000, Element("[Length] * [Width] * [Height]", ("Length", "12000", "TRUE"), ("Width", "3000", "TRUE"), ("Height", "250", "TRUE")).GetCalculationElementValue());
+        Assert.Equal(1E+10, RvtMapHelper.CalculateMathExpression("100000 * 100000"));
+        Assert.Equal(2E-05, RvtMapHelper.CalculateMathExpression("1E-05 * 2 ^ 1"));
     }
 
     [Fact]

@@ -368,7 +368,8 @@ namespace QUAMEREX.Utils
 
 			foreach (var item in outList.ToArray())
 			{
-				if (IsElementEqualsToAvailableOperator(item))
+				// An operator and one bracketed name (its only "[" opens it) are whole tokens.
+				if (IsElementEqualsToAvailableOperator(item) || (item.IsStringContainFistLastChar('[', ']') && item.LastIndexOf('[') == 0))
 				{
 					tempList.Add(item);
 				}
@@ -428,7 +429,7 @@ namespace QUAMEREX.Utils
 
 
 			// Each kept token becomes a pair of kind and value: "A" with a built-in name,
-			// "Operator" or "Number". Empty tokens and tokens that match none of the checks are
+			// "Operand" for "=", "Operator" or "Number". Empty tokens and tokens that match none of the checks are
 			// left out.
 			foreach (var item in arr)
 			{
@@ -453,7 +454,7 @@ namespace QUAMEREX.Utils
 					string[] tmp = new string[]
 					{
 						"Operand",
-						item.Substring(1, item.Length - 2)
+						item
 					};
 					res.Add(tmp);
 				}

@@ -29,7 +29,7 @@ namespace Autodesk.Revit.DB
     public enum BuiltInParameter
     {
         INVALID = -1,
-        ELEM_ROOM_ELEMENT_ID = -1000001,
+        ID_PARAM = -1000001,
         HOST_AREA_COMPUTED = -1000002,
         HOST_VOLUME_COMPUTED = -1000003,
         CURVE_ELEM_LENGTH = -1000004,
@@ -395,10 +395,12 @@ namespace Autodesk.Revit.DB
         }
 
         /// <summary>
-        /// An element without the parameter never passes.
+        /// An element without the parameter never passes. ID_PARAM is every element's own Id.
         /// </summary>
         public override bool ElementPasses(Element element)
         {
+            if (parameterId.Equals(new ElementId(BuiltInParameter.ID_PARAM)))
+                return element.Id.Equals(value);
             Parameter parameter = element.Parameters.FirstOrDefault(p => p.Id.Equals(parameterId));
             return parameter != null && parameter.AsElementId().Equals(value);
         }

@@ -84,20 +84,18 @@ public class RoomTests
     }
 
     [Fact]
-    public void ElementIsVisibleWhenAnElementOfItsCategoryPointsAtItInTheView()
+    public void ElementIsVisibleInTheViewsThatShowIt()
     {
-        var rooms = new Category { Id = new ElementId(-2000160L), Name = "Rooms" };
-        var view = doc.Add(new View { Name = "Level 1" });
-        var room = doc.Add(new Element { Category = rooms });
-        var tag = doc.Add(new Element { Category = rooms });
-        var roomId = new Autodesk.Revit.DB.Parameter(BuiltInParameter.ELEM_ROOM_ELEMENT_ID, "Room", StorageType.ElementId);
-        tag.Parameters.Add(roomId);
-        Assert.False(RvtVersionHelper.IsElementVisibleInView(view, room));
-        roomId.Set(room.Id);
-        Assert.True(RvtVersionHelper.IsElementVisibleInView(view, room));
-        view.HideElements(new List<ElementId> { tag.Id });
-        Assert.False(RvtVersionHelper.IsElementVisibleInView(view, room));
-        Assert.Throws<ArgumentNullException>(() => RvtVersionHelper.IsElementVisibleInView(null, room));
+        var walls = new Category { Id = new ElementId(-2000011L), Name = "Walls" };
+        var plan = doc.Add(new View { Name = "Level 1" });
+        var section = doc.Add(new View { Name = "Section 1" });
+        var wall = doc.Add(new Element { Category = walls });
+        doc.Add(new Element { Category = walls });
+        Assert.True(RvtVersionHelper.IsElementVisibleInView(plan, wall));
+        plan.HideElements(new List<ElementId> { wall.Id });
+        Assert.False(RvtVersionHelper.IsElementVisibleInView(plan, wall));
+        Assert.True(RvtVersionHelper.IsElementVisibleInView(section, wall));
+        Assert.Throws<ArgumentNullException>(() => RvtVersionHelper.IsElementVisibleInView(null, wall));
     }
 }
 

@@ -30,8 +30,8 @@ namespace QUAMEREX.Utils
         }
 
         /// <summary>
-        /// True if the view holds any non-type element of el's category whose ELEM_ROOM_ELEMENT_ID
-        /// equals el.Id. el.Category must be non-null.
+        /// True if the view shows el: its elements of el's category hold one whose ID_PARAM is
+        /// el.Id. el.Category must be non-null.
         /// </summary>
         public static bool IsElementVisibleInView(View view, Element el)
         {
@@ -43,9 +43,7 @@ namespace QUAMEREX.Utils
 
             Document doc = el.Document;
             ElementId id = el.Id;
-            // Matching is by that parameter's value, not by element identity. Elements without the
-            // parameter never pass the filter.
-            FilterRule fRule = ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ELEM_ROOM_ELEMENT_ID), id);
+            FilterRule fRule = ParameterFilterRuleFactory.CreateEqualsRule(new ElementId(BuiltInParameter.ID_PARAM), id);
             ElementParameterFilter filter = new ElementParameterFilter(fRule);
             Category elCategory = el.Category;
 

@@ -1,18 +1,19 @@
 using System.Windows.Forms;
 using EVREDOR.COM.PL.Services;
+using QUAMEREX.Utils;
 
 namespace QUAMEREX.Tests;
 
 public class ServicesTests
 {
     private static string AssemblyDirectory(Type type) => Path.GetDirectoryName(new Uri(type.Assembly.CodeBase).LocalPath);
+    private static string Common => Path.Combine(Directory.GetParent(AssemblyDirectory(typeof(INIIOSrv))).FullName, "Common");
 
     [Fact]
     public void IniValuesAreReadFromTekenIniBesideTheAssemblyFolder()
     {
-        string common = Path.Combine(Directory.GetParent(AssemblyDirectory(typeof(INIIOSrv))).FullName, "Common");
-        string ini = Path.Combine(common, "Teken.ini");
-        Directory.CreateDirectory(common);
+        string ini = Path.Combine(Common, "Teken.ini");
+        Directory.CreateDirectory(Common);
         File.WriteAllText(ini, "; versions\n[Version]\nRevitProductVersion=2024\nAutoCADProductVersion = 2025\n"
             + "[Client]\nName=Ωmega Ltd\nLong=" + new string('x', 300) + "\n");
         try
@@ -29,6 +30,40 @@ public class ServicesTests
             File.Delete(ini);
         }
         Assert.Equal("", INIIOSrv.Instance.GetRvtAppVer());
+    }
+
+    /// <summary>
+    /// Shares Teken.ini with the test above, so both stay in this class and never run at once.
+    /// </summary>
+    [Fact]
+    public void ClientMessageReachesTheMessengerThatAdrMapConfigNames()
+    {
+        string ini = Path.Combine(Common, "Teken.ini");
+        string config = @"C:\tcadconfig\TMessenger\2024\AdrMap.config";
+        string root = Path.Combine(Path.GetTempPath(), "messenger-" + Guid.NewGuid());
+        string dll = Path.Combine(root, "Bin", "Common", @"TMessenger\TMessengerEntry.dll");
+        Directory.CreateDirectory(Path.GetDirectoryName(dll));
+        Directory.CreateDirectory(Common);
+        File.Copy(Path.Combine(AssemblyDirectory(typeof(ServicesTests)), "TMessengerEntry.dll"), dll);
+        File.WriteAllText(ini, "[Version]\nRevitProductVersion=2024\n");
+        File.WriteAllText(config, Path.Combine(root, "Bin", "2024") + "\n");
+        TextWriter console = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            MsgHelper.SendClientMsg("Quantities updated");
+            File.Delete(config);
+            MsgHelper.SendClientMsg("No messenger");
+        }
+        finally
+        {
+            Console.SetOut(console);
+            File.Delete(ini);
+            File.Delete(config);
+            Directory.Delete(root, true);
+        }
+        Assert.Equal("Quantities updated" + Environment.NewLine, output.ToString());
     }
 
     [Fact]

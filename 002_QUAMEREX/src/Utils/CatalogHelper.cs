@@ -429,8 +429,8 @@ namespace QUAMEREX.Utils
 
 
 			// Each kept token becomes a pair of kind and value: "A" with a built-in name,
-			// "Operand" for "=", "Operator" or "Number". Empty tokens and tokens that match none of the checks are
-			// left out.
+			// "Operand" for "=", "Operator" or "Number". Empty tokens and tokens that match none of
+			// the checks are left out.
 			foreach (var item in arr)
 			{
 				if (item.Length == 0)

@@ -48,6 +48,10 @@ public class CatalogFileTests : IDisposable
 
         item = new TreeItem(Row("A-1", "Plaster", "m2", "", "abc"), new ExcelConfiguration { ItemId = 0, Description = 1, Unit = 7, Quantity = 3, Price = 4, ItemCategoryName = 9 });
         Assert.Equal(("", 0, 0.0, false, ""), (item.Unit, item.Quantity, item.Price, item.IsPrice, item.ItemCategoryName));
+
+        // A quantity that is not a whole number is left at 0, as a bad price is, and the row still builds.
+        item = new TreeItem(Row("A-1", "Plaster", "m2", "2.5", "12"), new ExcelConfiguration { ItemId = 0, Description = 1, Unit = 2, Quantity = 3, Price = 4 });
+        Assert.Equal((0, 12.0, true), (item.Quantity, item.Price, item.IsPrice));
     }
 
     [Fact]

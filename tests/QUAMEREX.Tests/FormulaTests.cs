@@ -62,8 +62,12 @@ public class FormulaRuleTests
         Assert.Equal(new[] { "Scalar|1", "Action|-", "Scalar|2", "Action|MOD", "Scalar|3" }, Kinds("1-2 MOD 3"));
         Assert.Empty(Kinds(""));
         Assert.Equal(" [A] ", new CatalogElement("cat", "A-1", "[A]").CalculationElementValue);
-        // Only top-level spaces split; the getter's padding gives them.
-        Assert.Empty(CatalogHelper.SplitAtPositions("2*3"));
+        // A formula without top-level spaces is one token, cut at its operators.
+        Assert.Equal(new[] { "2", "*", "3" }, CatalogHelper.SplitAtPositions("2*3"));
+        // An operator word in lower case is cut where it stands.
+        Assert.Equal(new[] { "Parameter|Area", "Action|mod", "Scalar|2" }, Kinds("[Area]mod 2"));
+        // A rest that holds no operator ends the cutting; the plain word is dropped.
+        Assert.Equal(new[] { "Scalar|2", "Action|*" }, Kinds("2*X"));
     }
 
     [Fact]
@@ -99,6 +103,8 @@ public class FormulaRuleTests
         Assert.Equal(16, RvtMapHelper.CalcValue(rows));
         Assert.Equal(new[] { "A|HOST_AREA_COMPUTED", "Operator|^", "Number|2" },
             CatalogHelper.SplitFormulaToActions(" [Area] ^ 2 ", paramColl).Select(t => t[0] + "|" + t[1]));
+        // The one-parameter formula that BuildRuleElementWithOneParam writes has no spaces.
+        Assert.Equal(new[] { "A|HOST_AREA_COMPUTED" }, CatalogHelper.SplitFormulaToActions("[Area]", paramColl).Select(t => t[0] + "|" + t[1]));
         Assert.Equal(new[] { "A|HOST_AREA_COMPUTED", "Operand|=", "Number|4" },
             CatalogHelper.SplitFormulaToActions(" [Area] = 4 ", paramColl).Select(t => t[0] + "|" + t[1]));
     }

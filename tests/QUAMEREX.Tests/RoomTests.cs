@@ -56,6 +56,10 @@ public class RoomTests
         var free = doc.Add(new FamilyInstance { Location = new LocationPoint { Point = new XYZ(2, 2, 8) }, BoundingBox = Box(1, 1, 20, 3, 3, 22) });
         Assert.Same(office, uiDoc.TryGetRoomByBoundingBox(free));
 
+        // A hostless instance placed by a curve (a beam) takes the bounding box centre's height.
+        var beam = doc.Add(new FamilyInstance { Location = new Location(), BoundingBox = Box(1, 1, 20, 3, 3, 22) });
+        Assert.Same(office, uiDoc.TryGetRoomByBoundingBox(beam));
+
         var plain = doc.Add(new Element { BoundingBox = Box(1, 1, 20, 3, 3, 22) });
         Assert.Same(basement, uiDoc.TryGetRoomByBoundingBox(plain));
 
@@ -70,6 +74,7 @@ public class RoomTests
         Assert.Equal(6, levels.FindHostLevel(3).Elevation);
         Assert.Equal(0, levels.FindHostLevel(-5).Elevation);
         Assert.Equal(20, levels.FindHostLevel(14).Elevation);
+        Assert.Null(new Level[0].OrderBy(l => l.Elevation).FindHostLevel(3));
     }
 
     [Fact]

@@ -111,7 +111,7 @@ public static class BitmapHelper {
             encoder.Save(outStream);
 
             //to WinForms Stream
-            var bitmap = new Bitmap(outStream);
+            using var bitmap = new Bitmap(outStream);
             // Copy so the returned Bitmap does not depend on outStream once it is disposed.
             return new Bitmap(bitmap);
         }
@@ -120,10 +120,10 @@ public static class BitmapHelper {
     public static BitmapSource ImagePathToBitmapSource(string path) {
         var fleInfor = new FileInfo(path);
         if (!fleInfor.Exists) throw new Exception("Not found image file at path ");
-        Stream imageStreamSource = new FileStream(fleInfor.FullName, FileMode.Open, FileAccess.Read, FileShare.Read);
-        // Decodes as PNG only; other formats throw. The file stream is not closed here because
-        // Default caching may read it later.
-        var decoder = new PngBitmapDecoder(imageStreamSource, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+        using Stream imageStreamSource = new FileStream(fleInfor.FullName, FileMode.Open, FileAccess.Read, FileShare.Read);
+        // Decodes as PNG only; other formats throw. OnLoad reads the whole image now, so the file
+        // stream is closed when the method returns.
+        var decoder = new PngBitmapDecoder(imageStreamSource, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
         var bitmapSource = decoder.Frames[0];
 
         return bitmapSource;

@@ -338,12 +338,8 @@ namespace QUAMEREX.Utils
 		{
 			List<string> outList = new List<string>();
 			List<int> positions = GetOperandsPositions(strFormula);
-			// Only top-level spaces split a formula, so one without them, like "[Area]*2", gives
-			// an empty array rather than a single token.
-			if (positions.Count == 0)
-			{
-				return outList.ToArray();
-			}
+			// Only top-level spaces split a formula, so one without them, like "[Area]*2", is a
+			// single token.
 
 			for (int i = 0; i < positions.Count; i++)
 			{
@@ -357,7 +353,7 @@ namespace QUAMEREX.Utils
 			}
 
 			// Добавляем последний элемент
-			string last = strFormula.Substring(positions.Last() + 1);
+			string last = strFormula.Substring(positions.Count == 0 ? 0 : positions.Last() + 1);
 			outList.Add(last);
 
 
@@ -379,13 +375,14 @@ namespace QUAMEREX.Utils
 					bool cnd = true;
 					// A token glued without spaces, such as "2*3", is cut here into "2", "*" and
 					// "3". Cutting repeats until the rest is an operator, a number, a bracketed
-					// name or empty.
+					// name, empty or free of operators.
 					do
 					{
 						// The operator taken is the first one in _operatorsList order that occurs
 						// anywhere in the rest, not the leftmost one in the text.
 						string firstOpr = temp.GetFirstAvailableOperatorFromElement();
-						int pos = temp.IndexOf(firstOpr);
+						// Found regardless of case, as GetFirstAvailableOperatorFromElement finds it.
+						int pos = temp.IndexOf(firstOpr, StringComparison.OrdinalIgnoreCase);
 						if (pos == 0)
 						{
 							tempList.Add(temp.Substring(0, firstOpr.Length));
@@ -397,7 +394,7 @@ namespace QUAMEREX.Utils
 							tempList.Add(temp.Substring(pos, firstOpr.Length));
 							temp = temp.Substring(pos + firstOpr.Length);
 						}
-						if ((IsElementEqualsToAvailableOperator(temp) || double.TryParse(temp, out double res) || temp.IsStringContainFistLastChar('[', ']')) || temp == "")
+						if ((IsElementEqualsToAvailableOperator(temp) || double.TryParse(temp, out double res) || temp.IsStringContainFistLastChar('[', ']')) || temp == "" || !temp.IsElementContainAvailableOperator())
 						{
 							tempList.Add(temp);
 							cnd = false;
@@ -555,8 +552,10 @@ namespace QUAMEREX.Utils
 							{
 								// Получаем все уровни в документе и сортируем их по Elevation
 								var sortedLevels = doc.FindAndSortLevels();
+								// An instance placed by a curve, such as a beam, has no point: the
+								// bounding box centre's height is taken instead.
 								LocationPoint loc = fi.Location as LocationPoint;
-								double locationZ = loc.Point.Z;
+								double locationZ = loc != null ? loc.Point.Z : center.Z;
 								Level hostLevel = sortedLevels.FindHostLevel(locationZ);
 								if (hostLevel == null)
 								{
@@ -653,11 +652,11 @@ namespace QUAMEREX.Utils
 		/// <summary>
 		/// Picks the level whose elevation is nearest to locationZ, above or below. Because of
 		/// &lt;= a tie goes to the later, higher level: levels at 0 and 6 with Z of 3 give the
-		/// level at 6. An empty sequence makes First throw.
+		/// level at 6. An empty sequence gives null.
 		/// </summary>
 		public static Level FindHostLevel(this IOrderedEnumerable<Level> levels, double locationZ)
 		{
-			Level? pickedLevel = levels.First();
+			Level? pickedLevel = levels.FirstOrDefault();
 			double nowRange = Double.MaxValue;
 			foreach (Level item in levels)
 			{

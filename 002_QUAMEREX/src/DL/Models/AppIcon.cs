@@ -23,7 +23,7 @@ public class AppIcon : IEquatable<AppIcon>
 		{
 			return false;
 		}
-		return GetHashCode() == other.GetHashCode();
+		return (other.Name, other.IconType, other.Color.ToString()).Equals((Name, IconType, Color.ToString()));
 	}
 	public override int GetHashCode()
 	{
@@ -36,7 +36,7 @@ public class AppIcon : IEquatable<AppIcon>
 		AppIcon inicon;
 		if ((inicon = other as AppIcon) != null)
 		{
-			return (inicon.Name, inicon.IconType, inicon.Color).Equals((Name, IconType, Color));
+			return Equals(inicon);
 		}
 		return false;
 	}

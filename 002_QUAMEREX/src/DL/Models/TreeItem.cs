@@ -40,8 +40,9 @@ namespace QUAMEREX.DL.Models
             if(xlsxConf.Quantity >= 0)
             {
                 string quant = GetParsedExcelString(row,xlsxConf.Quantity);
-                if (!string.IsNullOrEmpty(quant))
-                    Quantity = int.Parse(quant);
+                // Like Price, a quantity that does not parse as a whole number leaves 0.
+                if (!string.IsNullOrEmpty(quant) && int.TryParse(quant, out int qnt))
+                    Quantity = qnt;
             }
             if(xlsxConf.ItemCategoryName >= 0)
             {

@@ -10,7 +10,8 @@ namespace EVREDOR.COM.PL.Services
 {
     /// <summary>
     /// Singleton service holding client, settings, status and version data; each file is read from
-    /// DataIO.WorkingFolder and replaced by defaults when reading fails.
+    /// DataIO.WorkingFolder and replaced by defaults when reading fails, except a client that has
+    /// its uid.
     /// </summary>
     public class AppDataSrv : BaseM
     {
@@ -31,16 +32,16 @@ namespace EVREDOR.COM.PL.Services
                     {
                         instance = new AppDataSrv();
                     }
-                }
 
-                // Runs on every access, outside the lock: while ClientEmail stays empty, each call
-                // of Instance reloads client data and may rescan the activation folders and
-                // rewrite the file and registry.
-                if (string.IsNullOrEmpty(instance._AppClient.ClientEmail) == true)
-                {
-                    // Passes the field by ref so the static loader can replace the instance's
-                    // client object without raising the AppClient change notification.
-                    TryLoadAppClientData<AppClientM>(APP_CLIENT_FILE_NAME, ref instance._AppClient);
+                    // Runs on every access, inside the lock: while ClientEmail stays empty, each
+                    // call of Instance reloads client data and may rescan the activation folders
+                    // and rewrite the file and registry.
+                    if (string.IsNullOrEmpty(instance._AppClient.ClientEmail) == true)
+                    {
+                        // Passes the field by ref so the static loader can replace the instance's
+                        // client object without raising the AppClient change notification.
+                        TryLoadAppClientData<AppClientM>(APP_CLIENT_FILE_NAME, ref instance._AppClient);
+                    }
                 }
                 return instance;
             }
@@ -152,15 +153,17 @@ namespace EVREDOR.COM.PL.Services
             }
             catch (Exception ex)
             {
-                // Any failure, including a registry error, discards the loaded client and
-                // overwrites both file and registry with defaults.
-                AppClient = new AppClientM();
-                AppClient.SetDefault();
-                SaveData2<T>(AppClient, fileName);
-                WinRegSrv.Instance.SaveAppClient(AppClient);
-
-                LogSrv.Instance.Log.Error(string.Format("Load Data from " + path + ", " + ex.Message));
-                LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: " + path));
+                // A failure, such as a registry or folder scan error, keeps a client that has its
+                // uid; only a client without one is replaced by defaults in file and registry.
+                LogSrv.Instance.Log.Error(string.Format("Load Data from {0}, {1}", path, ex.Message));
+                if (AppClient == null || string.IsNullOrEmpty(AppClient.ClientUid))
+                {
+                    AppClient = new AppClientM();
+                    AppClient.SetDefault();
+                    SaveData2<T>(AppClient, fileName);
+                    WinRegSrv.Instance.SaveAppClient(AppClient);
+                    LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: {0}", path));
+                }
             }
         }
 
@@ -189,8 +192,8 @@ namespace EVREDOR.COM.PL.Services
                             AppSettings = new AppSettingsM();
                             AppSettings.SetDefault();
                             SaveData<T>(AppSettings, fileName);
-                            LogSrv.Instance.Log.Error(string.Format("Load Data from " + path + ", " + ex.Message));
-                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: " + path));
+                            LogSrv.Instance.Log.Error(string.Format("Load Data from {0}, {1}", path, ex.Message));
+                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: {0}", path));
                         }
 
                         break;
@@ -225,14 +228,16 @@ namespace EVREDOR.COM.PL.Services
                         }
                         catch (Exception ex)
                         {
-                            AppClient = new AppClientM();
-                            AppClient.SetDefault();
-                            SaveData<T>(AppClient, fileName);
-                            WinRegSrv.Instance.SaveAppClient(AppClient);
-
-
-                            LogSrv.Instance.Log.Error(string.Format("Load Data from " + path + ", " + ex.Message));
-                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: " + path));
+                            // As in TryLoadAppClientData, a client that has its uid is kept.
+                            LogSrv.Instance.Log.Error(string.Format("Load Data from {0}, {1}", path, ex.Message));
+                            if (AppClient == null || string.IsNullOrEmpty(AppClient.ClientUid))
+                            {
+                                AppClient = new AppClientM();
+                                AppClient.SetDefault();
+                                SaveData<T>(AppClient, fileName);
+                                WinRegSrv.Instance.SaveAppClient(AppClient);
+                                LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: {0}", path));
+                            }
                         }
                         break;
                     case APP_STATUS_FILE_NAME:
@@ -246,8 +251,8 @@ namespace EVREDOR.COM.PL.Services
                             AppStatus = new AppStatusM();
                             AppStatus.SetDefault();
                             SaveData<T>(AppStatus, fileName);
-                            LogSrv.Instance.Log.Error(string.Format("Load Data from " + path + ", " + ex.Message));
-                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: " + path));
+                            LogSrv.Instance.Log.Error(string.Format("Load Data from {0}, {1}", path, ex.Message));
+                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: {0}", path));
                         }
                         break;
                     case APP_VERSION_FILE_NAME:
@@ -261,8 +266,8 @@ namespace EVREDOR.COM.PL.Services
                             AppVersion = new AppVersionM();
                             AppVersion.SetDefault();
                             SaveData<T>(AppVersion, fileName);
-                            LogSrv.Instance.Log.Error(string.Format("Load Data from " + path + ", " + ex.Message));
-                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: " + path));
+                            LogSrv.Instance.Log.Error(string.Format("Load Data from {0}, {1}", path, ex.Message));
+                            LogSrv.Instance.Log.Info(string.Format("Create a new default data file on path: {0}", path));
                         }
                         break;
                     default:
@@ -271,7 +276,7 @@ namespace EVREDOR.COM.PL.Services
             }
             catch (Exception ex)
             {
-                LogSrv.Instance.Log.Error(string.Format("Load Data error " + ex.Message));
+                LogSrv.Instance.Log.Error(string.Format("Load Data error {0}", ex.Message));
             }
         }
 

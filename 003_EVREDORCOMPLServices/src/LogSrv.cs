@@ -79,14 +79,27 @@ namespace EVREDOR.COM.PL.Services
             roller.ActivateOptions();
             hierarchy.Root.AddAppender(roller);
 
-            var memory = new MemoryAppender();
+            var memory = new BoundedMemoryAppender();
             memory.ActivateOptions();
-            // The memory appender keeps every event for the process lifetime with no limit shown
-            // here.
+            // The memory appender keeps at most BoundedMemoryAppender.MaxEvents events.
             hierarchy.Root.AddAppender(memory);
 
             hierarchy.Root.Level = Level.All;
             hierarchy.Configured = true;
+        }
+        /// <summary>
+        /// Memory appender that starts again from empty once it holds MaxEvents events, so a
+        /// long-running process does not keep every event.
+        /// </summary>
+        private class BoundedMemoryAppender : MemoryAppender
+        {
+            private const int MaxEvents = 1000;
+
+            protected override void Append(LoggingEvent loggingEvent)
+            {
+                if (m_eventsList.Count >= MaxEvents) Clear();
+                base.Append(loggingEvent);
+            }
         }
         private string AssemblyDirectory
         {

@@ -75,6 +75,12 @@ public class ServicesTests
         string logFile = Path.Combine(AssemblyDirectory(typeof(LogSrv)), "Logs", "AppLog.txt");
         using var reader = new StreamReader(new FileStream(logFile, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
         Assert.Contains("[INFO ] - " + message, reader.ReadToEnd());
+
+        // The events kept in memory stay bounded however long the process logs.
+        var memory = log4net.LogManager.GetRepository().GetAppenders().OfType<log4net.Appender.MemoryAppender>().Single();
+        for (int i = 0; i < 1100; i++)
+            LogSrv.Instance.Log.Debug(message);
+        Assert.InRange(memory.GetEvents().Length, 1, 1000);
     }
 
     /// <summary>
